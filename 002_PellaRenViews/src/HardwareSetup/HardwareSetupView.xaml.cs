@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PellaRen.Views.HardwareSetup
+{
+    /// <summary>
+    /// Interaction logic for HardwareSetupView.xaml
+    /// </summary>
+    public partial class HardwareSetupView : UserControl
+    {
+        public HardwareSetupView()
+        {
+            this.InitializeComponent();
+
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(HardwareSetupView_IsVisibleChanged);
+        }
+
+        void HardwareSetupView_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            // Tests Visibility, not IsVisible, so a hidden parent still triggers this.
+            if (this.Visibility == Visibility.Visible)
+            {
+                // Grows the window by one unit per trigger and never restores it.
+                Application.Current.MainWindow.Height = (Application.Current.MainWindow.Height + 1);
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using DevExpress.Xpf.Editors;
+using PellaRen.Common.Models.Verify;
+using PellaRen.Common.ViewModels.Verify;
+using PellaRen.Common.ViewModels.Wizard;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace PellaRen.Views.Measurement
+{
+    /// <summary>
+    /// Interaction logic for DriveView.xaml
+    /// </summary>
+    public partial class DriveView : UserControl
+    {
+        /// <summary>
+        /// The code-behind only loads the markup defined in DriveView.xaml.
+        /// </summary>
+        public DriveView()
+        {
+            this.InitializeComponent();
+        }
+
+        void ResizeStackPanel()
+        {
+        }
+    }
+}
