@@ -13,9 +13,9 @@ namespace CalvoMex.Debugging
             // The file sits in BaseFilePath\Logging\ and is named year, then day, then unpadded
             // month, so one file holds one day's entries.
             string path = System.IO.Path.Combine(Data.Settings.BaseFilePath, "Logging\\" + DateTime.Now.ToString("yyyy-dd-M") + ".log");
-            // Each entry begins with a blank line. A null ex leaves "Exception Info:" empty, and a
-            // missing inner exception is written as "NULL".
-            string line = $"{Environment.NewLine}@{DateTime.Now} - {type} v{Assembly.GetExecutingAssembly().GetName().Version} - Exception Info: {ex}" + Environment.NewLine +
+            // Each entry begins with a blank line, then the type and message. A null ex leaves
+            // "Exception Info:" empty, and a missing inner exception is written as "NULL".
+            string line = $"{Environment.NewLine}@{DateTime.Now} - {type} - {message} v{Assembly.GetExecutingAssembly().GetName().Version} - Exception Info: {ex}" + Environment.NewLine +
                           $"Inner Exception: {ex?.InnerException?.ToString() ?? "NULL"}" + Environment.NewLine;
             if (!Directory.Exists(Data.Settings.BaseFilePath + "Logging\\"))
             {

@@ -1,0 +1,4 @@
+using Xunit;
+
+// Several tests swap Console.Out and share the settings folder, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

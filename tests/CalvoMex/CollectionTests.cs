@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using CalvoMex.Collections;
+using Xunit;
+
+namespace Tests.CalvoMex
+{
+    public class CollectionTests
+    {
+        /// <summary>Keeps what is posted to it until the test runs it.</summary>
+        class QueueContext : SynchronizationContext
+        {
+            public readonly List<(SendOrPostCallback, object)> Posted = new List<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state) => Posted.Add((d, state));
+        }
+
+        static List<NotifyCollectionChangedEventArgs> Notices<T>(ObservableCollection<T> collection, List<string> properties)
+        {
+            var notices = new List<NotifyCollectionChangedEventArgs>();
+            collection.CollectionChanged += (s, e) => notices.Add(e);
+            ((System.ComponentModel.INotifyPropertyChanged)collection).PropertyChanged += (s, e) => properties.Add(e.PropertyName);
+            return notices;
+        }
+
+        [Fact]
+        public void BulkObservableCollection_RaisesOneNoticeARange()
+        {
+            var collection = new BulkObservableCollection<int>(new List<int> { 1, 2, 3 });
+            var properties = new List<string>();
+            var notices = Notices(collection, properties);
+
+            collection.AddRange(new List<int>());
+            Assert.Empty(notices);
+
+            collection.AddRange(new[] { 4, 5 });
+            collection.RemoveRange(new[] { 2, 3 });
+            collection.Clear();
+
+            Assert.Equal(new[] { "Add", "Remove", "Remove" }, notices.Select(n => n.Action.ToString()));
+            Assert.Equal("3: 4,5", $"{notices[0].NewStartingIndex}: {string.Join(",", notices[0].NewItems.Cast<int>())}");
+            Assert.Equal("1: 2,3", $"{notices[1].OldStartingIndex}: {string.Join(",", notices[1].OldItems.Cast<int>())}");
+            Assert.Equal("0: 1,4,5", $"{notices[2].OldStartingIndex}: {string.Join(",", notices[2].OldItems.Cast<int>())}");
+            Assert.Equal(new[] { "Count", "Item[]", "Count", "Item[]", "Count", "Item[]" }, properties);
+            Assert.Empty(collection);
+        }
+
+        [Fact]
+        public void SynchronizedObservableCollection_PostsNoticesFromOtherThreadsToItsContext()
+        {
+            var context = new QueueContext();
+            var collection = new SynchronizedObservableCollection<int>(context);
+            var properties = new List<string>();
+            var notices = Notices(collection, properties);
+
+            Task.Run(() => collection.Add(1)).Wait();
+            Assert.Empty(notices);
+            Assert.Empty(properties);
+
+            context.Posted.ForEach(p => p.Item1(p.Item2));
+            Assert.Equal("Add", Assert.Single(notices).Action.ToString());
+            Assert.Equal(new[] { "SynchronizationContext", "Count", "Item[]" }, properties);
+        }
+
+        [Fact]
+        public void SynchronizedObservableCollection_RaisesInlineWithoutAContext()
+        {
+            var collection = new SynchronizedObservableCollection<int>((SynchronizationContext)null);
+            var notices = Notices(collection, new List<string>());
+
+            Task.Run(() => collection.AddRange(new[] { 1, 2 })).Wait();
+
+            Assert.Equal(new[] { 1, 2 }, Assert.Single(notices).NewItems.Cast<int>());
+        }
+
+        [Fact]
+        public void Reset_ReplacesTheItems()
+        {
+            var collection = new ObservableCollection<string> { "a", "b" };
+            collection.Reset(new ObservableCollection<string> { "c" });
+            Assert.Equal(new[] { "c" }, collection);
+        }
+    }
+}
