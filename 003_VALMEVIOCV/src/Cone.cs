@@ -168,6 +168,11 @@ namespace VALMEVIO.CV
         public SphereCollection Spheres
         {
             get { return this.spheres_; }
+            set
+            {
+                this.spheres_ = value;
+                unsafe { this.cone_->SetSpheres(value); }
+            }
         }
 
         public ImageProcessorSettings ProcessorSettings

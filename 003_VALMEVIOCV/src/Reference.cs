@@ -91,10 +91,23 @@ namespace VALMEVIO.CV
         /// Only RefCoords is serialized; TargetCoords is left out of the data contract.
         /// </summary>
         [DataMember]
-        public PointCollection RefCoords { get { return this.refCoords_; } }
+        public PointCollection RefCoords
+        {
+            get { return this.refCoords_; }
+            set
+            {
+                this.refCoords_ = value;
+                unsafe { this.reference->Refs.Set(value); }
+            }
+        }
         public PointCollection TargetCoords
         {
             get { return this.targetCoords_; }
+            set
+            {
+                this.targetCoords_ = value;
+                unsafe { this.reference->Targets.Set(value); }
+            }
         }
         #endregion Properties
 
