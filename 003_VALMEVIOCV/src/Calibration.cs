@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 
 namespace VALMEVIO.CV
 {
@@ -9,6 +10,11 @@ namespace VALMEVIO.CV
     {
         public double[,] ProjectionA { get; set; } = new double[3, 4];
         public double[,] ProjectionB { get; set; } = new double[3, 4];
+
+        /// <summary>The calibration grid's columns (Width) and rows (Height).</summary>
+        public Size NominalSize { get; set; }
+
+        public CalibrationSettings Settings { get; set; } = new CalibrationSettings();
 
         /// <summary>
         /// The 3D point of each matched pair of image points, by linear triangulation: the least
@@ -69,5 +75,13 @@ namespace VALMEVIO.CV
             }
             return new[] { m[0, 3] / m[0, 0], m[1, 3] / m[1, 1], m[2, 3] / m[2, 2] };
         }
+    }
+
+    /// <summary>The calibration grid to capture: its size and the number of targets on it.</summary>
+    public class CalibrationSettings
+    {
+        public Size NominalSize { get; set; }
+
+        public int Targets { get; set; }
     }
 }
