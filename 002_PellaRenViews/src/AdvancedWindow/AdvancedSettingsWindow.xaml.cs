@@ -6,11 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Editors;
-using CalvoMex.Images;
-using CalvoMex.Lasers;
-using CalvoMex.Measurement;
 using PellaRen.Common.ViewModels;
 
 namespace PellaRen.Views.AdvancedWindow

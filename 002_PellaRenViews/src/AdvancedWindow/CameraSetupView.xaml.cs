@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Editors.Settings;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;

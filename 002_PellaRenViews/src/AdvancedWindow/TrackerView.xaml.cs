@@ -3,7 +3,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using PellaRen.Common.Models.App;
-using PellaRen.Common.UtilityClasses;
 using PellaRen.Common.ViewModels;
 
 namespace PellaRen.Views.AdvancedWindow

@@ -1,7 +1,4 @@
 using DevExpress.Xpf.Editors;
-using PellaRen.Common.Models.Verify;
-using PellaRen.Common.ViewModels.Verify;
-using PellaRen.Common.ViewModels.Wizard;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;

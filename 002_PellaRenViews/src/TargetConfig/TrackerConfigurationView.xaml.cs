@@ -50,7 +50,7 @@ namespace PellaRen.Views.TargetConfig
             if ((e.Key == Key.Return || e.Key == Key.Space) &&
                 tgVerifyVM.TGCoordinatesTab.ContentVM.VerifyInProgress)
             {
-                App.HardwareInterface.IsButtonPressed = true;
+                Common.Models.App.HardwareInterface.IsButtonPressed = true;
             }
         }
 
