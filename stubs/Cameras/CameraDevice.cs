@@ -17,10 +17,12 @@ namespace PellaRen.Devices
             set { roi = Rectangle.Intersect(value, Sensor); }
         }
 
-        public bool IsCapturing { get; private set; }
+        public void StartCapture()
+        {
+        }
 
-        public void StartCapture() => IsCapturing = true;
-
-        public void StopCapture() => IsCapturing = false;
+        public void StopCapture()
+        {
+        }
     }
 }

@@ -21,7 +21,6 @@ namespace PellaRen.Common.ViewModels
         {
             CameraPairs.Add(new CameraPair("Pair 1"));
             App = new AppSettingsViewModel();
-            App.LoadScaleSettings();
             AdvancedSettingsViewModel = new AdvancedSettingsViewModel(CameraPairs, App);
             VerifyViewModel = new VerifyViewModel(AdvancedSettingsViewModel.TrackerViewPreviewViewModel.Preview);
             TGVerifyContainerViewModel = new TGVerifyContainerViewModel(session);

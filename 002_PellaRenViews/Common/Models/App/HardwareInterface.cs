@@ -9,7 +9,7 @@ namespace PellaRen.Common.Models.App
     /// </summary>
     public static class HardwareInterface
     {
-        public static readonly TriggerButton Trigger = new TriggerButton();
+        private static readonly TriggerButton Trigger = new TriggerButton();
 
         public static bool IsButtonPressed { get; set; }
 
