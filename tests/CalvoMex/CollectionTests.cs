@@ -50,14 +50,14 @@ namespace Tests.CalvoMex
         }
 
         [Fact]
-        public void SynchronizedObservableCollection_PostsNoticesFromOtherThreadsToItsContext()
+        public async Task SynchronizedObservableCollection_PostsNoticesFromOtherThreadsToItsContext()
         {
             var context = new QueueContext();
             var collection = new SynchronizedObservableCollection<int>(context);
             var properties = new List<string>();
             var notices = Notices(collection, properties);
 
-            Task.Run(() => collection.Add(1)).Wait();
+            await Task.Run(() => collection.Add(1));
             Assert.Empty(notices);
             Assert.Empty(properties);
 
@@ -67,12 +67,12 @@ namespace Tests.CalvoMex
         }
 
         [Fact]
-        public void SynchronizedObservableCollection_RaisesInlineWithoutAContext()
+        public async Task SynchronizedObservableCollection_RaisesInlineWithoutAContext()
         {
             var collection = new SynchronizedObservableCollection<int>((SynchronizationContext)null);
             var notices = Notices(collection, new List<string>());
 
-            Task.Run(() => collection.AddRange(new[] { 1, 2 })).Wait();
+            await Task.Run(() => collection.AddRange(new[] { 1, 2 }));
 
             Assert.Equal(new[] { 1, 2 }, Assert.Single(notices).NewItems.Cast<int>());
         }
