@@ -19,7 +19,7 @@ namespace PellaRen.Common.ViewModels
     /// </summary>
     public class CameraPairPreviewViewModel : BindableBase
     {
-        private static readonly Rectangle FullFrame = new Rectangle(0, 0, 1248, 1082);
+        private static readonly Rectangle FullFrame = Devices.CameraDevice.Sensor;
 
         private bool freeze, roiAApplyButtonEnabled, roiAClearButtonEnabled, roiBApplyButtonEnabled, roiBClearButtonEnabled;
 

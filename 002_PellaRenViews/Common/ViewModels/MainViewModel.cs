@@ -24,7 +24,8 @@ namespace PellaRen.Common.ViewModels
             AdvancedSettingsViewModel = new AdvancedSettingsViewModel(CameraPairs, App);
             VerifyViewModel = new VerifyViewModel(AdvancedSettingsViewModel.TrackerViewPreviewViewModel.Preview);
             TGVerifyContainerViewModel = new TGVerifyContainerViewModel(session);
-            HardwareColumnViewModel = new HardwareColumnViewModel(CameraPairs, AdvancedSettingsViewModel.TrackerViewPreviewViewModel.Trackers, session);
+            HardwareColumnViewModel = new HardwareColumnViewModel(CameraPairs, AdvancedSettingsViewModel.CameraSetupViewModel.Cameras,
+                AdvancedSettingsViewModel.TrackerViewPreviewViewModel.Trackers, session);
             CameraReferenceColumnViewModel = new CameraReferenceColumnViewModel(session);
             ChangeViewCommand = new RelayCommand<string>(ChangeView);
         }

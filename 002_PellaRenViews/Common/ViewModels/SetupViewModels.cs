@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CalvoMex.MVVM;
@@ -13,10 +12,10 @@ namespace PellaRen.Common.ViewModels
         private bool tgListViewEnabled, cpListViewEnabled;
         private int tgListSelIndex = -1, cpListSelIndex = -1;
 
-        public HardwareColumnViewModel(IEnumerable<CameraPair> cameraPairs, ObservableCollection<Cone> trackers, Session session)
+        public HardwareColumnViewModel(ObservableCollection<CameraPair> cameraPairs, ObservableCollection<Camera> cameras, ObservableCollection<Cone> trackers, Session session)
         {
-            CameraPairs = new ObservableCollection<CameraPair>(cameraPairs);
-            Cameras = new ObservableCollection<Camera>(CameraPairs.SelectMany(pair => new[] { pair.CameraA, pair.CameraB }));
+            CameraPairs = cameraPairs;
+            Cameras = cameras;
             Trackers = trackers;
             TrackerGroups = session.ActiveAcquisition.TrackerGroupCollection;
         }
