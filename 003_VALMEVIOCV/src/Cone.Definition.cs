@@ -1,3 +1,5 @@
+using System.Runtime.Serialization;
+
 namespace VALMEVIO.CV
 {
     public partial class Cone
@@ -7,6 +9,7 @@ namespace VALMEVIO.CV
         /// cone; getting reads the native definition back, so after Calibrate() it holds the
         /// sphere centres.
         /// </summary>
+        [DataMember]
         public unsafe PointCollection Definition
         {
             get

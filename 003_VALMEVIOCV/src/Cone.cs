@@ -343,7 +343,8 @@ namespace VALMEVIO.CV
         #region Private Methods
         /// <summary>
         /// DataContractSerializer skips constructors, so this repeats the native allocation,
-        /// processor and point lists; without it cone_ would be null when members are set.
+        /// processor, image point lists and the definition and sphere collections with their
+        /// ListChanged handlers; without it cone_ would be null when members are set.
         /// </summary>
         [OnDeserializing]
         private unsafe void OnDeserializing(StreamingContext ctx)
@@ -374,6 +375,11 @@ namespace VALMEVIO.CV
             // loading.
             this.bigroiA_ = new Rectangle(0, 0, 1248, 1082);
             this.bigroiB_ = new Rectangle(0, 0, 1248, 1082);
+
+            this.definition_ = new PointCollection();
+            this.definition_.ListChanged += new ListChangedEventHandler(this.Definition_ListChanged);
+            this.spheres_ = new SphereCollection();
+            this.spheres_.ListChanged += new ListChangedEventHandler(this.Spheres_ListChanged);
         }
 
         private void Definition_ListChanged(object sender, ListChangedEventArgs e)

@@ -28,11 +28,10 @@ namespace Tests.VisionCV
         IntPtr Frame(double[,] projection, IEnumerable<Point3D> points)
         {
             var frame = new byte[ImageProcessor.FrameWidth * ImageProcessor.FrameHeight];
-            foreach (Point3D p in points)
+            foreach (Point2D image in points.Select(p => Project(projection, p)))
             {
-                double w = projection[2, 0] * p.X + projection[2, 1] * p.Y + projection[2, 2] * p.Z + projection[2, 3];
-                double u = (projection[0, 0] * p.X + projection[0, 1] * p.Y + projection[0, 2] * p.Z + projection[0, 3]) / w;
-                double v = (projection[1, 0] * p.X + projection[1, 1] * p.Y + projection[1, 2] * p.Z + projection[1, 3]) / w;
+                double u = image.X;
+                double v = image.Y;
                 for (int y = (int)v - 6; y <= (int)v + 6; y++)
                     for (int x = (int)u - 6; x <= (int)u + 6; x++)
                         if ((x - u) * (x - u) + (y - v) * (y - v) <= 25 && x >= 0 && y >= 0 && x < ImageProcessor.FrameWidth && y < ImageProcessor.FrameHeight)
@@ -41,6 +40,13 @@ namespace Tests.VisionCV
             GCHandle handle = GCHandle.Alloc(frame, GCHandleType.Pinned);
             _pinned.Add(handle);
             return handle.AddrOfPinnedObject();
+        }
+
+        static Point2D Project(double[,] projection, Point3D p)
+        {
+            double w = projection[2, 0] * p.X + projection[2, 1] * p.Y + projection[2, 2] * p.Z + projection[2, 3];
+            return new Point2D((projection[0, 0] * p.X + projection[0, 1] * p.Y + projection[0, 2] * p.Z + projection[0, 3]) / w,
+                               (projection[1, 0] * p.X + projection[1, 1] * p.Y + projection[1, 2] * p.Z + projection[1, 3]) / w);
         }
 
         bool Extract(Cone cone, params Point3D[] points) =>
@@ -77,6 +83,26 @@ namespace Tests.VisionCV
                 Assert.Equal(2, cone.Spheres.Count);
                 Assert.Empty(cone.LastImagePointsB);
             }
+        }
+
+        [Fact]
+        public void Triangulate_PairsTheTargetsByGeometryNotByOrder()
+        {
+            // Camera B is rolled, so it sees the two spheres in the other row order; it also sees a stray spot.
+            var rolled = new Calibration
+            {
+                ProjectionA = ProjectionA,
+                ProjectionB = new double[,] { { 1000, 100, 624, -200000 }, { -100, 1000, 541, 0 }, { 0, 0, 1, 0 } }
+            };
+            Point3D left = new Point3D(-100, 0, 2000), right = new Point3D(100, 5, 2000);
+            var a = new List<Point2D> { Project(ProjectionA, left), Project(ProjectionA, right) };
+            var b = new List<Point2D> { new Point2D(900, 100), Project(rolled.ProjectionB, right), Project(rolled.ProjectionB, left) };
+
+            PointCollection points = rolled.Triangulate(a, b);
+
+            Assert.Equal(2, points.Count);
+            foreach (var (expected, actual) in new[] { (left, points[0]), (right, points[1]) })
+                Assert.True(Math.Abs(expected.X - actual.X) < 1 && Math.Abs(expected.Y - actual.Y) < 1 && Math.Abs(expected.Z - actual.Z) < 1);
         }
 
         [Fact]
@@ -144,6 +170,8 @@ namespace Tests.VisionCV
         {
             var cone = new Cone { Name = "Front left", Convention = AngleConvention.ZYX };
             Assert.Equal(AngleConvention.ZYX, cone.Convention);
+            Extract(cone, Spheres);
+            cone.Calibrate();
 
             var xml = new XDocument();
             using (var writer = xml.CreateWriter())
@@ -153,6 +181,12 @@ namespace Tests.VisionCV
             {
                 Assert.Equal("Front left", loaded.Name);
                 Assert.Equal(AngleConvention.ZYX, loaded.Convention);
+                Assert.Equal(cone.Definition.Select(p => p.Z), loaded.Definition.Select(p => p.Z));
+
+                Assert.True(Extract(loaded, Spheres.Select(p => Shifted(p, 20)).ToArray()));
+                loaded.Calibrate();
+                for (int i = 0; i < 3; i++)
+                    Near(Shifted(Spheres[i], 20), loaded.Definition[i]);
             }
 
             var reference = new Reference();
