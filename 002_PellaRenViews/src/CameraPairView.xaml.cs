@@ -305,6 +305,7 @@ namespace PellaRen.Views
                         Color.FromArgb(0, 0, 0, 0));
                     ViewModel.RoiAApplyButtonEnabled = true;
                     ViewModel.RoiAClearButtonEnabled = true;
+                    ROIVisibilityMaster.Visibility = Visibility.Visible;
                     CoordsPopup.IsOpen = false;
                 }
 
@@ -446,6 +447,7 @@ namespace PellaRen.Views
                         Color.FromArgb(0, 0, 0, 0));
                     ViewModel.RoiBApplyButtonEnabled = true;
                     ViewModel.RoiBClearButtonEnabled = true;
+                    ROIVisibilityMaster.Visibility = Visibility.Visible;
                     CoordsPopup.IsOpen = false;
                 }
 

@@ -59,14 +59,30 @@ namespace PellaRen.Common.Models
     /// </summary>
     public class TrackerGroupDefinition : BindableBase
     {
-        private double definitionX, definitionY, definitionZ;
+        private double definitionX;
+        private double definitionY;
+        private double definitionZ;
         private bool defCoordComputedFromOffsets;
 
         public Guid TrackerGroupId { get; set; }
 
-        public double DefinitionX { get { return definitionX; } set { SetValue(ref definitionX, value); } }
-        public double DefinitionY { get { return definitionY; } set { SetValue(ref definitionY, value); } }
-        public double DefinitionZ { get { return definitionZ; } set { SetValue(ref definitionZ, value); } }
+        public double DefinitionX
+        {
+            get { return definitionX; }
+            set { SetValue(ref definitionX, value); }
+        }
+
+        public double DefinitionY
+        {
+            get { return definitionY; }
+            set { SetValue(ref definitionY, value); }
+        }
+
+        public double DefinitionZ
+        {
+            get { return definitionZ; }
+            set { SetValue(ref definitionZ, value); }
+        }
 
         public double OffsetX { get; set; }
         public double OffsetY { get; set; }

@@ -118,11 +118,20 @@ namespace PellaRen.Common.ViewModels
     public class AppSettingsViewModel : BindableBase
     {
         private readonly CalvoMex.Data.Settings settings = new CalvoMex.Data.Settings(new List<string>());
-        private double blobScale, dotScale;
+        private double blobScale;
+        private double dotScale;
 
-        public double BlobScale { get { return blobScale; } set { SetValue(ref blobScale, value); } }
+        public double BlobScale
+        {
+            get { return blobScale; }
+            set { SetValue(ref blobScale, value); }
+        }
 
-        public double DotScale { get { return dotScale; } set { SetValue(ref dotScale, value); } }
+        public double DotScale
+        {
+            get { return dotScale; }
+            set { SetValue(ref dotScale, value); }
+        }
 
         public Enums.TrackerGroupAlignmentRadioButton TrackerGroupAlignmentConvention { get; set; }
 

@@ -21,7 +21,11 @@ namespace PellaRen.Common.ViewModels
     {
         private static readonly Rectangle FullFrame = Devices.CameraDevice.Sensor;
 
-        private bool freeze, roiAApplyButtonEnabled, roiAClearButtonEnabled, roiBApplyButtonEnabled, roiBClearButtonEnabled;
+        private bool freeze;
+        private bool roiAApplyButtonEnabled;
+        private bool roiAClearButtonEnabled;
+        private bool roiBApplyButtonEnabled;
+        private bool roiBClearButtonEnabled;
 
         public CameraPairPreviewViewModel(CameraPair cameraPair)
         {
@@ -36,12 +40,35 @@ namespace PellaRen.Common.ViewModels
 
         public WriteableBitmap RoiOverlayB { get; }
 
-        public bool Freeze { get { return freeze; } set { SetValue(ref freeze, value); } }
+        public bool Freeze
+        {
+            get { return freeze; }
+            set { SetValue(ref freeze, value); }
+        }
 
-        public bool RoiAApplyButtonEnabled { get { return roiAApplyButtonEnabled; } set { SetValue(ref roiAApplyButtonEnabled, value); } }
-        public bool RoiAClearButtonEnabled { get { return roiAClearButtonEnabled; } set { SetValue(ref roiAClearButtonEnabled, value); } }
-        public bool RoiBApplyButtonEnabled { get { return roiBApplyButtonEnabled; } set { SetValue(ref roiBApplyButtonEnabled, value); } }
-        public bool RoiBClearButtonEnabled { get { return roiBClearButtonEnabled; } set { SetValue(ref roiBClearButtonEnabled, value); } }
+        public bool RoiAApplyButtonEnabled
+        {
+            get { return roiAApplyButtonEnabled; }
+            set { SetValue(ref roiAApplyButtonEnabled, value); }
+        }
+
+        public bool RoiAClearButtonEnabled
+        {
+            get { return roiAClearButtonEnabled; }
+            set { SetValue(ref roiAClearButtonEnabled, value); }
+        }
+
+        public bool RoiBApplyButtonEnabled
+        {
+            get { return roiBApplyButtonEnabled; }
+            set { SetValue(ref roiBApplyButtonEnabled, value); }
+        }
+
+        public bool RoiBClearButtonEnabled
+        {
+            get { return roiBClearButtonEnabled; }
+            set { SetValue(ref roiBClearButtonEnabled, value); }
+        }
 
         public void StartCapturing()
         {
@@ -75,9 +102,15 @@ namespace PellaRen.Common.ViewModels
             (camera == "A" ? RoiOverlayA : RoiOverlayB).Clear();
             (camera == "A" ? CameraPair.CameraA : CameraPair.CameraB).CameraSettings.Roi = FullFrame;
             if (camera == "A")
-                RoiAApplyButtonEnabled = RoiAClearButtonEnabled = false;
+            {
+                RoiAClearButtonEnabled = false;
+                RoiAApplyButtonEnabled = false;
+            }
             else
-                RoiBApplyButtonEnabled = RoiBClearButtonEnabled = false;
+            {
+                RoiBClearButtonEnabled = false;
+                RoiBApplyButtonEnabled = false;
+            }
         }
     }
 }

@@ -9,8 +9,10 @@ namespace PellaRen.Common.ViewModels
     /// <summary>The hardware of the session: trackers and their groups, cameras and their pairs.</summary>
     public class HardwareColumnViewModel : BindableBase
     {
-        private bool tgListViewEnabled, cpListViewEnabled;
-        private int tgListSelIndex = -1, cpListSelIndex = -1;
+        private bool tgListViewEnabled;
+        private bool cpListViewEnabled;
+        private int tgListSelIndex = -1;
+        private int cpListSelIndex = -1;
 
         public HardwareColumnViewModel(ObservableCollection<CameraPair> cameraPairs, ObservableCollection<Camera> cameras, ObservableCollection<Cone> trackers, Session session)
         {
@@ -25,10 +27,29 @@ namespace PellaRen.Common.ViewModels
         public ObservableCollection<Camera> Cameras { get; }
         public ObservableCollection<CameraPair> CameraPairs { get; }
 
-        public bool TGListViewEnabled { get { return tgListViewEnabled; } set { SetValue(ref tgListViewEnabled, value); } }
-        public int TGListSelIndex { get { return tgListSelIndex; } set { SetValue(ref tgListSelIndex, value); } }
-        public bool CPListViewEnabled { get { return cpListViewEnabled; } set { SetValue(ref cpListViewEnabled, value); } }
-        public int CPListSelIndex { get { return cpListSelIndex; } set { SetValue(ref cpListSelIndex, value); } }
+        public bool TGListViewEnabled
+        {
+            get { return tgListViewEnabled; }
+            set { SetValue(ref tgListViewEnabled, value); }
+        }
+
+        public int TGListSelIndex
+        {
+            get { return tgListSelIndex; }
+            set { SetValue(ref tgListSelIndex, value); }
+        }
+
+        public bool CPListViewEnabled
+        {
+            get { return cpListViewEnabled; }
+            set { SetValue(ref cpListViewEnabled, value); }
+        }
+
+        public int CPListSelIndex
+        {
+            get { return cpListSelIndex; }
+            set { SetValue(ref cpListSelIndex, value); }
+        }
     }
 
     /// <summary>
@@ -92,7 +113,11 @@ namespace PellaRen.Common.ViewModels
 
         public ObservableCollection<TGVerifyColumnViewModel> TGVerifyColumns { get; }
 
-        public bool VerifyInProgress { get { return verifyInProgress; } set { SetValue(ref verifyInProgress, value); } }
+        public bool VerifyInProgress
+        {
+            get { return verifyInProgress; }
+            set { SetValue(ref verifyInProgress, value); }
+        }
     }
 
     public class TGVerifyColumnViewModel : BindableBase
@@ -104,7 +129,11 @@ namespace PellaRen.Common.ViewModels
             TrackerGroupDefinition = trackerGroupDefinition;
         }
 
-        public bool IsSelected { get { return isSelected; } set { SetValue(ref isSelected, value); } }
+        public bool IsSelected
+        {
+            get { return isSelected; }
+            set { SetValue(ref isSelected, value); }
+        }
 
         public TrackerGroupDefinitionViewModel TrackerGroupDefinition { get; }
     }

@@ -11,7 +11,8 @@ namespace PellaRen.Common.ViewModels
     /// </summary>
     public class TrackerViewPreviewViewModel : BindableBase
     {
-        private bool isPerfOperation, isMeasuringSphere;
+        private bool isPerfOperation;
+        private bool isMeasuringSphere;
         private Cone selectedTracker;
 
         public TrackerViewPreviewViewModel(CameraPairPreviewViewModel preview)
@@ -24,11 +25,23 @@ namespace PellaRen.Common.ViewModels
 
         public ObservableCollection<Cone> Trackers { get; } = new ObservableCollection<Cone>();
 
-        public Cone SelectedTracker { get { return selectedTracker; } set { SetValue(ref selectedTracker, value); } }
+        public Cone SelectedTracker
+        {
+            get { return selectedTracker; }
+            set { SetValue(ref selectedTracker, value); }
+        }
 
-        public bool IsPerfOperation { get { return isPerfOperation; } set { SetValue(ref isPerfOperation, value); } }
+        public bool IsPerfOperation
+        {
+            get { return isPerfOperation; }
+            set { SetValue(ref isPerfOperation, value); }
+        }
 
-        public bool IsMeasuringSphere { get { return isMeasuringSphere; } set { SetValue(ref isMeasuringSphere, value); } }
+        public bool IsMeasuringSphere
+        {
+            get { return isMeasuringSphere; }
+            set { SetValue(ref isMeasuringSphere, value); }
+        }
 
         public RelayCommand CancelSphereMeasurementCommand { get; }
 

@@ -10,6 +10,11 @@ namespace PellaRen.Views.AdvancedWindow
             this.InitializeComponent();
         }
 
+        private void CreateCalibrationPopupButton_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            this.NewCalibrationFlyout.IsOpen = true;
+        }
+
         /// <summary>
         /// Only index 0 is acted on, which is the single "Create New Calibration" item.
         /// </summary>

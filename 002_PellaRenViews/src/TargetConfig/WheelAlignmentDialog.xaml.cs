@@ -6,7 +6,7 @@ namespace PellaRen.Views.TargetConfig
 {
     /// <summary>
     /// Shows the correction of an imbalance and lets the operator accept or reject it; closing
-    /// the dialog rejects it.
+    /// the dialog rejects it, and the caller closes it once the correction has ended.
     /// </summary>
     public partial class WheelAlignmentDialog : Window
     {
@@ -19,9 +19,15 @@ namespace PellaRen.Views.TargetConfig
             InitializeComponent();
         }
 
+        /// <summary>
+        /// A close before the decision (the title bar's) is cancelled and rejects the correction
+        /// once this handler is over, so the caller's Close is the one that closes the dialog.
+        /// </summary>
         private void WheelAlignmentDialog_OnClosing(object sender, CancelEventArgs e)
         {
-            viewModel.RejectCommand.Execute(null);
+            e.Cancel = !viewModel.Decided;
+            if (e.Cancel)
+                Dispatcher.BeginInvoke(new System.Action(() => viewModel.RejectCommand.Execute(null)));
         }
     }
 }

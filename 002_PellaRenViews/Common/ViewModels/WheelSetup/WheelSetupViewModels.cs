@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using CalvoMex.MVVM;
 using GalaSoft.MvvmLight.Command;
@@ -10,19 +9,32 @@ namespace PellaRen.Common.ViewModels.WheelSetup
     /// <summary>The wheel probe designer: its preview and the state of a wheel calibration.</summary>
     public class WheelTGSetupContainerViewModel : BindableBase
     {
-        private bool isPerfOperation, isCalibratingWheel;
+        private bool isPerfOperation;
+        private bool isCalibratingWheel;
 
         public WheelTGSetupContainerViewModel(CameraPairPreviewViewModel preview)
         {
             Preview = preview;
-            CancelWheelCalibrationCommand = new RelayCommand(() => IsCalibratingWheel = IsPerfOperation = false, () => IsCalibratingWheel);
+            CancelWheelCalibrationCommand = new RelayCommand(() =>
+            {
+                IsPerfOperation = false;
+                IsCalibratingWheel = false;
+            }, () => IsCalibratingWheel);
         }
 
         public CameraPairPreviewViewModel Preview { get; }
 
-        public bool IsPerfOperation { get { return isPerfOperation; } set { SetValue(ref isPerfOperation, value); } }
+        public bool IsPerfOperation
+        {
+            get { return isPerfOperation; }
+            set { SetValue(ref isPerfOperation, value); }
+        }
 
-        public bool IsCalibratingWheel { get { return isCalibratingWheel; } set { SetValue(ref isCalibratingWheel, value); } }
+        public bool IsCalibratingWheel
+        {
+            get { return isCalibratingWheel; }
+            set { SetValue(ref isCalibratingWheel, value); }
+        }
 
         public RelayCommand CancelWheelCalibrationCommand { get; }
 
@@ -61,15 +73,16 @@ namespace PellaRen.Common.ViewModels.WheelSetup
         public RelayCommand AcceptCommand { get; }
         public RelayCommand RejectCommand { get; }
 
+        /// <summary>Whether the operator has accepted or rejected the correction.</summary>
+        public bool Decided => decision.Task.IsCompleted;
+
         /// <summary>
-        /// Waits for the operator. On acceptance the temporary result is what is left once the
-        /// shims are fitted: no shim on any point.
+        /// Waits for the operator's decision. Nothing here measures the wheel once the shims are
+        /// fitted, so the temporary result is left as it is.
         /// </summary>
         public async Task CorrectImbalance()
         {
             Accepted = await decision.Task;
-            if (Accepted)
-                Definition.WheelAlignmentResultsTemp = new WheelAlignmentResult { Shims = Correction.Select(shim => 0.0).ToList() };
         }
     }
 }
