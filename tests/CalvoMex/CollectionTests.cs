@@ -47,6 +47,17 @@ namespace Tests.CalvoMex
             Assert.Equal("0: 1,4,5", $"{notices[2].OldStartingIndex}: {string.Join(",", notices[2].OldItems.Cast<int>())}");
             Assert.Equal(new[] { "Count", "Item[]", "Count", "Item[]", "Count", "Item[]" }, properties);
             Assert.Empty(collection);
+
+            // Only what was there is listed; items that are not one block give a Reset.
+            collection.AddRange(new[] { 1, 2, 3, 4 });
+            notices.Clear();
+            collection.RemoveRange(new[] { 9, 2 });
+            collection.RemoveRange(new[] { 1, 4 });
+            collection.RemoveRange(new[] { 9 });
+            Assert.Equal("Remove 1: 2", $"{notices[0].Action} {notices[0].OldStartingIndex}: {string.Join(",", notices[0].OldItems.Cast<int>())}");
+            Assert.Equal(NotifyCollectionChangedAction.Reset, notices[1].Action);
+            Assert.Equal(2, notices.Count);
+            Assert.Equal(new[] { 3 }, collection);
         }
 
         [Fact]
@@ -61,9 +72,19 @@ namespace Tests.CalvoMex
             Assert.Empty(notices);
             Assert.Empty(properties);
 
-            context.Posted.ForEach(p => p.Item1(p.Item2));
+            // While the posted notice is handled, another thread's write waits for it.
+            Task write = null;
+            collection.CollectionChanged += (s, e) =>
+            {
+                write = Task.Run(() => collection.Add(2));
+                Assert.False(write.Wait(300));
+                Assert.Equal(new[] { 1 }, collection);
+            };
+            context.Posted.ToList().ForEach(p => p.Item1(p.Item2));
             Assert.Equal("Add", Assert.Single(notices).Action.ToString());
             Assert.Equal(new[] { "SynchronizationContext", "Count", "Item[]" }, properties);
+            await write;
+            Assert.Equal(new[] { 1, 2 }, collection);
         }
 
         [Fact]

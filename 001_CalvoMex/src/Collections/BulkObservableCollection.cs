@@ -29,7 +29,7 @@ namespace CalvoMex.Collections
         }
 
 
-        public void AddRange(IEnumerable<T> items)
+        public virtual void AddRange(IEnumerable<T> items)
         {
             // An empty input raises nothing. items is enumerated several times, so pass a
             // materialized collection rather than a lazy query.
@@ -49,21 +49,36 @@ namespace CalvoMex.Collections
                                                                          items.ToList().AsReadOnly(), newStartIndex));
             }
         }
-        public void RemoveRange(IEnumerable<T> items)
+        public virtual void RemoveRange(IEnumerable<T> items)
         {
             if (items.Any())
             {
-                // The notice reports the first item's former index as the start of the removed
-                // block.
-                int oldStartIndex = Items.IndexOf(items.FirstOrDefault());
+                // The notice lists the items that were there and reports the first one's former
+                // index as the start of the removed block. Items that did not stand as one block
+                // in the given order give a Reset instead, as no start index describes them.
+                int oldStartIndex = -1;
+                bool oneBlock = true;
+                List<T> removed = new List<T>();
 
                 foreach (var item in items)
-                    Items.Remove(item);
+                {
+                    int index = Items.IndexOf(item);
+                    if (index < 0)
+                        continue;
+                    if (removed.Count == 0)
+                        oldStartIndex = index;
+                    oneBlock &= index == oldStartIndex;
+                    Items.RemoveAt(index);
+                    removed.Add(item);
+                }
+                if (removed.Count == 0)
+                    return;
 
                 OnPropertyChanged(new PropertyChangedEventArgs("Count"));
                 OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove,
-                                                                         items.ToList().AsReadOnly(), oldStartIndex));
+                OnCollectionChanged(oneBlock
+                    ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removed.AsReadOnly(), oldStartIndex)
+                    : new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 

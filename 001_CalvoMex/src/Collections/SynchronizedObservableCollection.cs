@@ -102,6 +102,52 @@ namespace CalvoMex.Collections
 		}
 
 
+		// Writes to the list take the lock that a posted notice holds while its handlers run, so
+		// a worker thread does not change the list while the UI thread reads it there.
+		protected override void InsertItem(int index, T item)
+		{
+			lock (_locker)
+			{
+				base.InsertItem(index, item);
+			}
+		}
+		protected override void RemoveItem(int index)
+		{
+			lock (_locker)
+			{
+				base.RemoveItem(index);
+			}
+		}
+		protected override void SetItem(int index, T item)
+		{
+			lock (_locker)
+			{
+				base.SetItem(index, item);
+			}
+		}
+		protected override void MoveItem(int oldIndex, int newIndex)
+		{
+			lock (_locker)
+			{
+				base.MoveItem(oldIndex, newIndex);
+			}
+		}
+		public override void AddRange(IEnumerable<T> items)
+		{
+			lock (_locker)
+			{
+				base.AddRange(items);
+			}
+		}
+		public override void RemoveRange(IEnumerable<T> items)
+		{
+			lock (_locker)
+			{
+				base.RemoveRange(items);
+			}
+		}
+
+
 		protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
 		{
 			// Post is asynchronous, so handlers may run after later changes have already been made

@@ -106,7 +106,8 @@ namespace CalvoMex.Data
                 {
                     try
                     {
-                        // The old file is deleted first because the write below appends.
+                        // The old file is deleted first; the write below replaces its content all the
+                        // same, so a file that could not be deleted does not get its settings twice.
                         File.Delete(_settingsFilePath);
                     }
                     catch (Exception ex)
@@ -115,7 +116,7 @@ namespace CalvoMex.Data
                     }
                 }
                 // A null Value is written as "name=".
-                File.AppendAllLines(_settingsFilePath, _savedSettings.Select(s => s.Name + "=" + s.Value));
+                File.WriteAllLines(_settingsFilePath, _savedSettings.Select(s => s.Name + "=" + s.Value));
             }
             catch (Exception ex)
             {
@@ -134,9 +135,9 @@ namespace CalvoMex.Data
         public T GetSetting<T>(string settingName, T defaultVal)
         {
             //This looks for the setting.
-            Setting s = _savedSettings.SingleOrDefault(k => k.Name == settingName);
-            // SingleOrDefault above throws InvalidOperationException if the name occurs twice, for
-            // example from duplicate lines in the file.
+            // A name that occurs twice, for example from duplicate lines in the file, gives the
+            // first one's value.
+            Setting s = _savedSettings.FirstOrDefault(k => k.Name == settingName);
             TypeConverter conv = TypeDescriptor.GetConverter(typeof(T));
 
             // If the setting is not found, the setting gets set to the default.
@@ -255,13 +256,13 @@ namespace CalvoMex.Data
             }
 
             // If we get here, the type is not just a primitive type.
-            if (itemType.GetCustomAttributes(false).Contains(typeof(SavedSettingAttribute)))
+            if (itemType.IsDefined(typeof(SavedSettingAttribute), false))
             {
                 List<T> returnVal = new List<T>();
                 var properties = itemType.GetProperties();
                 foreach (var propertyInfo in properties)
                 {
-                    if (propertyInfo.GetCustomAttributes(false).Contains(typeof(SavedSettingAttribute)))
+                    if (propertyInfo.IsDefined(typeof(SavedSettingAttribute), false))
                     {
                     }
                 }
@@ -290,8 +291,9 @@ namespace CalvoMex.Data
             // If the value was already saved, the setting gets updated.
             if (_savedSettings.Any(k => k.Name == settingName))
             {
-                // Single throws InvalidOperationException if the name occurs more than once.
-                _savedSettings.Single(k => k.Name == settingName).Value = value.ToString();
+                // A name that occurs more than once has its first setting updated, the one
+                // GetSetting reads.
+                _savedSettings.First(k => k.Name == settingName).Value = value.ToString();
             }
             else
             {
@@ -311,37 +313,38 @@ namespace CalvoMex.Data
         /// <param name="value">The value to be saved.</param>
         public void SetSettingList<T>(string settingName, List<T> value)
         {
-            Type itemType = value.GetType().GetGenericArguments()[0];
             // Preliminary error checking.
             if (String.IsNullOrEmpty(settingName)) throw new ArgumentException("settingName can't be " + settingName);
             if (value == null) throw new ArgumentNullException("value can't be null");
+            Type itemType = value.GetType().GetGenericArguments()[0];
 
             // If the setting is already saved, it will be updated.
             if (_savedSettings.Any(k => k.Name == settingName))
             {
                 // If the item type has a saved class, save the class 
-                if (itemType.GetCustomAttributes(false).Contains(typeof(SavedSettingAttribute)))
+                if (itemType.IsDefined(typeof(SavedSettingAttribute), false))
                 {
-                    string setting = settingName + "=";
+                    string setting = "";
                     foreach (T item in value)
                     {
                         foreach (
                             var propertyInfo in
                                 itemType.GetProperties())
                         {
-                            if (propertyInfo.GetCustomAttributes(false).Contains(typeof(SavedSettingAttribute)))
+                            if (propertyInfo.IsDefined(typeof(SavedSettingAttribute), false))
                             {
                                 setting += $"{propertyInfo.Name}>{propertyInfo.GetValue(item)},";
                             }
                         }
                     }
+                    _savedSettings.First(k => k.Name == settingName).Value = setting;
                 }
                 // If not, just do a regular string join.
                 else
                 {
                     // Stored as comma-joined ToString() values, the same format GetSettingList
                     // reads.
-                    _savedSettings.Single(k => k.Name == settingName).Value = string.Join(",", value);
+                    _savedSettings.First(k => k.Name == settingName).Value = string.Join(",", value);
                 }
             }
             else
