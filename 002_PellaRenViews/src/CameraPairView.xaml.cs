@@ -50,7 +50,10 @@ namespace PellaRen.Views
             if (control == null)
                 return;
 
-            control.Type = (CameraPairViewType)e.NewValue;
+            // The overlays get the cursor of the new type; the constructor only saw None.
+            var cursor = (control.Type == CameraPairViewType.CameraVerify || control.Type == CameraPairViewType.None) ? Cursors.Pen : Cursors.Arrow;
+            control.RoiOverlayA.Cursor = cursor;
+            control.RoiOverlayB.Cursor = cursor;
 
         }
 
@@ -187,13 +190,15 @@ namespace PellaRen.Views
             xMin = Math.Min(xMin, 416);
             xMax = Math.Max(xMax, 864);
             xMin = Math.Min(xMin, xMax - 480);
-            // X is rounded down to a multiple of 32, for example 100 becomes 96. The width is
-            // still measured from the unrounded xMin.
+            // X is rounded down to a multiple of 32, for example 100 becomes 96, and the width is
+            // measured from there.
             xOut = xMin / 32 * 32;
-            widthOut = xMax - xMin;
-            // Width is rounded up to the next multiple of 96, for example 764 becomes 768. An
-            // exact multiple such as 864 is kept.
+            widthOut = xMax - xOut;
+            // Width is rounded up to the next multiple of 96, for example 768 is kept and 770
+            // becomes 864. Where that would pass 1248, X moves left to keep the region on the
+            // sensor.
             widthOut = widthOut / 96 * 96 + (widthOut % 96 != 0 ? 96 : 0);
+            xOut = Math.Min(xOut, 1248 - widthOut);
 
             return new Rectangle(xOut, yOut, widthOut, heightOut);
         }
@@ -221,7 +226,8 @@ namespace PellaRen.Views
                 startPointA = new Point(startPointA.X * widthRatio, startPointA.Y * heightRatio);
                 CoordsPopup.IsOpen = true;
                 timer.Start();
-                RoiOverlayA.ReleaseMouseCapture();
+                // The overlay keeps the mouse, so the button's release reaches it wherever it is.
+                RoiOverlayA.CaptureMouse();
             }
         }
 
@@ -237,7 +243,8 @@ namespace PellaRen.Views
                     double widthRatio = ViewModel.RoiOverlayA.PixelWidth / RoiOverlayA.ActualWidth;
                     double heightRatio = ViewModel.RoiOverlayA.PixelHeight / RoiOverlayA.ActualHeight;
                     currentPointA = e.GetPosition(RoiOverlayA);
-                    currentPointA = new Point(currentPointA.X * widthRatio, currentPointA.Y * heightRatio);
+                    // Outside the overlay the position is cut off at its left and top edges.
+                    currentPointA = new Point(Math.Max(0, currentPointA.X * widthRatio), Math.Max(0, currentPointA.Y * heightRatio));
 
                     double width = currentPointA.X - startPointA.X;
                     if (width < 0)
@@ -267,6 +274,7 @@ namespace PellaRen.Views
                 drawingB = false;
                 isMouseDown = false;
                 timer.Stop();
+                RoiOverlayA.ReleaseMouseCapture();
 
                 // Start and end are swapped so that start is the top-left corner. Without this a
                 // left or upward drag would give a negative width or height, and
@@ -373,7 +381,7 @@ namespace PellaRen.Views
                 startPointB = new Point(startPointB.X * widthRatio, startPointB.Y * heightRatio);
                 CoordsPopup.IsOpen = true;
                 timer.Start();
-                RoiOverlayB.ReleaseMouseCapture();
+                RoiOverlayB.CaptureMouse();
             }
         }
 
@@ -386,7 +394,7 @@ namespace PellaRen.Views
                     double widthRatio = ViewModel.RoiOverlayB.PixelWidth / RoiOverlayB.ActualWidth;
                     double heightRatio = ViewModel.RoiOverlayB.PixelHeight / RoiOverlayB.ActualHeight;
                     currentPointB = e.GetPosition(RoiOverlayB);
-                    currentPointB = new Point(currentPointB.X * widthRatio, currentPointB.Y * heightRatio);
+                    currentPointB = new Point(Math.Max(0, currentPointB.X * widthRatio), Math.Max(0, currentPointB.Y * heightRatio));
 
                     double width = currentPointB.X - startPointB.X;
                     if (width < 0)
@@ -417,6 +425,7 @@ namespace PellaRen.Views
                 drawingA = false;
                 isMouseDown = false;
                 timer.Stop();
+                RoiOverlayB.ReleaseMouseCapture();
 
                 // Same normalization as for A, needed before GetMinValidROIRect.
                 if (currentPointB.X < startPointB.X)

@@ -29,6 +29,9 @@ namespace PellaRen.Views.AdvancedWindow
         {
             // Re-runs the sizing below whenever the display resolution or layout changes.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += EvaluateResolution;
+            // A close that is not cancelled below ends the subscription, so the static event does
+            // not keep a closed window alive.
+            Closed += (sender, e) => Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= EvaluateResolution;
             this.DataContext = viewModel;
             this._mainWindow = mainWindow;
             this.InitializeComponent();

@@ -48,6 +48,9 @@ namespace PellaRen.Views.AdvancedWindow
 
                     createCalibrationVm.StartCapturing();
                 }
+
+                // The selection is cleared, so choosing the item again raises SelectionChanged.
+                listView.SelectedIndex = -1;
             }
         }
 

@@ -30,9 +30,9 @@ namespace PellaRen.Views.AdvancedWindow
 
         private void simulateHardwareInterface(object sender, KeyEventArgs e)
         {
-            // Enter always counts as a press; Space counts only while IsPerfOperation is set,
-            // since && binds tighter than ||.
-            if (e.Key == Key.Return || (e.Key == Key.Space && MainViewModel.Current.AdvancedSettingsViewModel.TrackerViewPreviewViewModel.IsPerfOperation))
+            // Enter and Space count as a press only while IsPerfOperation is set, so no stale
+            // press waits for the next operation.
+            if ((e.Key == Key.Return || e.Key == Key.Space) && MainViewModel.Current.AdvancedSettingsViewModel.TrackerViewPreviewViewModel.IsPerfOperation)
             {
                 HardwareInterface.IsButtonPressed = true;
             }

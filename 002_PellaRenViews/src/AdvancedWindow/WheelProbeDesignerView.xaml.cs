@@ -33,7 +33,7 @@ namespace PellaRen.Views.AdvancedWindow
 
         private void simulateHardwareInterface(object sender, KeyEventArgs e)
         {
-            // Unlike the tracker view, Enter and Space both count as a press only while
+            // As in the tracker view, Enter and Space both count as a press only while
             // IsPerfOperation is set.
             if ((e.Key == Key.Return || e.Key == Key.Space)
                 && MainViewModel.Current.AdvancedSettingsViewModel.WheelTGSetupContainerViewModel.IsPerfOperation)

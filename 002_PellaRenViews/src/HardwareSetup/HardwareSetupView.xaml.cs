@@ -20,8 +20,9 @@ namespace PellaRen.Views.HardwareSetup
             // Tests Visibility, not IsVisible, so a hidden parent still triggers this.
             if (this.Visibility == Visibility.Visible)
             {
-                // Grows the window by one unit per trigger and never restores it.
-                Application.Current.MainWindow.Height = (Application.Current.MainWindow.Height + 1);
+                // Grows the window by one unit when the view is shown and takes the unit back when
+                // it is hidden, so the height does not drift.
+                Application.Current.MainWindow.Height = (Application.Current.MainWindow.Height + ((bool)e.NewValue ? 1 : -1));
             }
         }
     }

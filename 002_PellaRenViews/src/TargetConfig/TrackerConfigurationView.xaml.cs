@@ -82,7 +82,8 @@ namespace PellaRen.Views.TargetConfig
             {
                 // This path expects a TrackerGroupVerifyViewModel. It breaks into an attached
                 // debugger and otherwise returns without doing anything.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 return;
             }
 
