@@ -88,7 +88,8 @@ namespace VALMEVIO.CV
 
         #region Properties
         /// <summary>
-        /// Only RefCoords is serialized; TargetCoords is left out of the data contract.
+        /// Only RefCoords is serialized; TargetCoords is left out of the data contract. A collection
+        /// that is set, as the serializer sets RefCoords, gets the ListChanged handler too.
         /// </summary>
         [DataMember]
         public PointCollection RefCoords
@@ -96,6 +97,8 @@ namespace VALMEVIO.CV
             get { return this.refCoords_; }
             set
             {
+                if (value != this.refCoords_)
+                    value.ListChanged += new ListChangedEventHandler(this.RefCoordsListChanged);
                 this.refCoords_ = value;
                 unsafe { this.reference->Refs.Set(value); }
             }
@@ -105,6 +108,8 @@ namespace VALMEVIO.CV
             get { return this.targetCoords_; }
             set
             {
+                if (value != this.targetCoords_)
+                    value.ListChanged += new ListChangedEventHandler(this.TargetCoordsListChanged);
                 this.targetCoords_ = value;
                 unsafe { this.reference->Targets.Set(value); }
             }
@@ -156,8 +161,8 @@ namespace VALMEVIO.CV
 
         #region Private Methods
         /// <summary>
-        /// The serializer does not call the constructor, so the native object is allocated here;
-        /// the collections and their handlers are not recreated here.
+        /// The serializer does not call the constructor, so the native object, the collections and
+        /// their ListChanged handlers are made here, as the constructor makes them.
         /// </summary>
         [OnDeserializing]
         private unsafe void OnDeserializing(StreamingContext ctx)
@@ -177,6 +182,11 @@ namespace VALMEVIO.CV
                     Module1.delete(memory);
             }
             this.reference = instance;
+
+            this.targetCoords_ = new PointCollection();
+            this.targetCoords_.ListChanged += new ListChangedEventHandler(this.TargetCoordsListChanged);
+            this.refCoords_ = new PointCollection();
+            this.refCoords_.ListChanged += new ListChangedEventHandler(this.RefCoordsListChanged);
         }
 
         private void TargetCoordsListChanged(object sender, ListChangedEventArgs e)

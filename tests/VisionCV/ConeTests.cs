@@ -197,7 +197,8 @@ namespace Tests.VisionCV
             stream.Position = 0;
             var read = (Reference)new DataContractSerializer(typeof(Reference)).ReadObject(stream);
             Assert.Equal((1.0, 2.0, 3.0), (read.RefCoords[0].X, read.RefCoords[0].Y, read.RefCoords[0].Z));
-            Assert.Null(read.TargetCoords);
+            read.TargetCoords.Add(new Point3D(4, 5, 6));
+            Assert.Single(read.TargetCoords);
 
             cone.Dispose();
             cone.Dispose();
