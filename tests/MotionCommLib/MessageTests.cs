@@ -123,6 +123,11 @@ namespace Tests.MotionCommLib
             byte[] rest = b.Skip(4).Concat(a).ToArray();
             Assert.Equal(Tuple.Create(-1, b.Length - 5),
                 parser.MessageLocations(rest, 4, out _, true, b.Take(4).ToList())[0]);
+
+            // A frame that owes more than this buffer holds takes all of it, and is kept.
+            Assert.Equal(new[] { Tuple.Create(-1, -1) },
+                parser.MessageLocations(b.Skip(4).Take(10).ToArray(), 4, out bool clearLong, true, b.Take(4).ToList()));
+            Assert.False(clearLong);
         }
 
         [Fact]

@@ -360,7 +360,8 @@ namespace IO.MotionCommLib.Messaging
             // An overflow longer than the buffer yields the single pair (-1, -1).
             if (overflowLen > buffer.Length)
             {
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
                 System.Console.WriteLine("MessageLocations: overflow Length > input buffer length");
                 msgLocations.Add(new Tuple<int, int>(-1, -1));
                 return msgLocations;
@@ -394,6 +395,13 @@ namespace IO.MotionCommLib.Messaging
                 // For example, a total length of 20 with 7 bytes received leaves 13 bytes owed at
                 // the start of this buffer.
                 overflowLen = totalLen - overflowLen;
+                // A message that still owes more than this buffer holds takes all of it, as an
+                // overflow longer than the buffer does above.
+                if (overflowLen > buffer.Length)
+                {
+                    msgLocations.Add(new Tuple<int, int>(-1, -1));
+                    return msgLocations;
+                }
             }
 
 
@@ -404,7 +412,8 @@ namespace IO.MotionCommLib.Messaging
                     msgLocations.Add(new Tuple<int, int>(-1, overflowLen - 1));
                 else
                 {
-                    Debugger.Break();
+                    if (Debugger.IsAttached)
+                        Debugger.Break();
                     System.Console.WriteLine($"Assuming garbage data in beggining upt to: {overflowLen}");
                     // should discard previous part of split message
                     shouldClearPartMsg = true;
@@ -459,16 +468,17 @@ namespace IO.MotionCommLib.Messaging
                     {
                         endChar = startChar + msgLen - 1;
                         msgLocations.Add(new Tuple<int, int>(startChar, endChar));
+
+                        // optimization: move linear search cursor to the next message
+                        j += msgLen - 1;
                     }
                     else
                     {
-                        Debugger.Break();
+                        if (Debugger.IsAttached)
+                            Debugger.Break();
                         System.Console.WriteLine($"Found garbage");
                         // not a complete message should search next from start char
                     }
-
-                    // optimization: move linear search cursor to the next message
-                    j += msgLen - 1;
                 }
             }
 
