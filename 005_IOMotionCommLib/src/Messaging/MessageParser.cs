@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Text;
 
 namespace IO.MotionCommLib.Messaging
 {
@@ -138,12 +137,11 @@ namespace IO.MotionCommLib.Messaging
                 return content;
 
 
-            // This is the body byte count, not a channel count; the end character is excluded, so
-            // for a 20-byte frame it is 14.
-            int numChannels = inputMessage.Length - MIN_MESSAGE_LENGTH;
+            // The end character is excluded, so for a 20-byte frame the body is 14 bytes.
+            int bodyLength = inputMessage.Length - MIN_MESSAGE_LENGTH;
 
             // Message is encoded as an ascii string hence the 1 byte per character
-            string message = System.Text.Encoding.ASCII.GetString(inputMessage, MESSAGE_START_LEN, numChannels);
+            string message = System.Text.Encoding.ASCII.GetString(inputMessage, MESSAGE_START_LEN, bodyLength);
             // Start split with an empty array, all fields of the message are preceded by '|'
             string[] trackerGroupsAllInfo = message.Split(new string[] { "|" }, System.StringSplitOptions.RemoveEmptyEntries);
             // RemoveEmptyEntries drops the empty field before the first '|'.
@@ -316,9 +314,6 @@ namespace IO.MotionCommLib.Messaging
 
             if (message.Length <= MIN_MESSAGE_LENGTH)
                 return measurements;
-
-            // The result is computed but not used; the loop below decides the count.
-            int numChannels = (message.Length - MIN_MESSAGE_LENGTH) / sizeof(double);
 
             int currByteIdx = MESSAGE_START_LEN;
             int endOfDataCharIdx = message.Length - END_CHAR_SEQ_LEN;
