@@ -102,8 +102,8 @@ namespace VALMEVIO.CV
 
             // The target search starts over the full frame at these fixed sizes; FindTargets takes
             // the regions by ref, so they can be narrowed after each call.
-            this.bigroiA_ = new Rectangle(0, 0, 1248, 1082);
-            this.bigroiB_ = new Rectangle(0, 0, 1248, 1082);
+            this.bigroiA_ = new Rectangle(0, 0, ImageProcessor.FrameWidth, ImageProcessor.FrameHeight);
+            this.bigroiB_ = new Rectangle(0, 0, ImageProcessor.FrameWidth, ImageProcessor.FrameHeight);
             // An empty small region is the starting value; FindTargets receives it by ref and may
             // set it.
             this.smallroiA_ = new Rectangle(0, 0, 0, 0);
@@ -228,7 +228,7 @@ namespace VALMEVIO.CV
                         // accumulated observations are dropped and one empty collection is made
                         // per point; e.g. 5 points against 4 spheres gives 5 fresh spheres.
                         this.spheres_.Clear();
-                        for (int value1 = 0; value1 < threeDPoints.Count; ++value1)
+                        for (int i = 0; i < threeDPoints.Count; ++i)
                             this.spheres_.Add(new PointCollection());
                     }
 
@@ -322,13 +322,13 @@ namespace VALMEVIO.CV
                     this.processor_.Dispose();
 
                 //Get the unmanged pointer
-                Native64.Cone* __instance = this.cone_;
-                if (__instance != null)
+                Native64.Cone* instance = this.cone_;
+                if (instance != null)
                 {
                     // The native object is torn down before its memory is freed; reversing the
                     // order would operate on released memory.
-                    Module1.awr(__instance);
-                    Module1.delete(__instance);
+                    Module1.awr(instance);
+                    Module1.delete(instance);
                 }
 
                 // Set the pointer to unmanaged code to NULL
@@ -373,8 +373,8 @@ namespace VALMEVIO.CV
 
             // The small regions are not reset here, so they keep their default empty value after
             // loading.
-            this.bigroiA_ = new Rectangle(0, 0, 1248, 1082);
-            this.bigroiB_ = new Rectangle(0, 0, 1248, 1082);
+            this.bigroiA_ = new Rectangle(0, 0, ImageProcessor.FrameWidth, ImageProcessor.FrameHeight);
+            this.bigroiB_ = new Rectangle(0, 0, ImageProcessor.FrameWidth, ImageProcessor.FrameHeight);
 
             this.definition_ = new PointCollection();
             this.definition_.ListChanged += new ListChangedEventHandler(this.Definition_ListChanged);

@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
@@ -142,12 +141,12 @@ namespace VALMEVIO.CV
             if (!this.disposed)
             {
                 //Get the unmanged pointer
-                Native64.Reference* __instance = this.reference;
-                if (__instance != null)
+                Native64.Reference* instance = this.reference;
+                if (instance != null)
                 {
                     // The native object is destroyed before its memory is released.
-                    Module1.aww(__instance);
-                    Module1.delete(__instance);
+                    Module1.aww(instance);
+                    Module1.delete(instance);
                 }
 
                 // Set the pointer to unmanaged code to NULL
