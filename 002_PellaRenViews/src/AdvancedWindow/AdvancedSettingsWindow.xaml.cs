@@ -1,12 +1,8 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using DevExpress.Xpf.Editors;
 using PellaRen.Common.ViewModels;
 
 namespace PellaRen.Views.AdvancedWindow
@@ -57,8 +53,6 @@ namespace PellaRen.Views.AdvancedWindow
             {
                 this.Height = SystemParameters.PrimaryScreenHeight;
                 this.Width = SystemParameters.PrimaryScreenWidth;
-                var xRatio = Width/1440;
-                var yRatio = Height/900;
 
                 this.WindowStyle = WindowStyle.None;
                 this.WindowState = WindowState.Maximized;

@@ -1,7 +1,4 @@
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using DevExpress.Xpf.Editors;
 using PellaRen.Common.Models;

@@ -1,6 +1,4 @@
-using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using PellaRen.Common.ViewModels;

@@ -1,6 +1,3 @@
-using DevExpress.Xpf.Editors;
-using System.Diagnostics.CodeAnalysis;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace PellaRen.Views.Measurement

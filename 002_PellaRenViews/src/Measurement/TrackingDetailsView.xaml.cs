@@ -1,10 +1,4 @@
-using System.Diagnostics.CodeAnalysis;
-using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Animation;
-using DevExpress.Xpf.Editors;
-using GalaSoft.MvvmLight.Command;
-using System.Windows.Threading;
 
 namespace PellaRen.Views.Measurement
 {

@@ -1,10 +1,8 @@
-using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using PellaRen.Common.Models;
 using PellaRen.Common.ViewModels;
 using PellaRen.Common.ViewModels.Enums;
 using PellaRen.Common.ViewModels.WheelSetup;
