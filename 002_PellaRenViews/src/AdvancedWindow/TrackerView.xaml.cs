@@ -8,7 +8,7 @@ using PellaRen.Common.ViewModels;
 namespace PellaRen.Views.AdvancedWindow
 {
 	/// <summary>
-	///     TrackerView.xaml에 대한 상호 작용 논리
+	/// Interaction logic for TrackerView.xaml
 	/// </summary>
 	public partial class TrackerView : UserControl 
     {
@@ -58,7 +58,7 @@ namespace PellaRen.Views.AdvancedWindow
         #endregion
         #region Event handling
 
-        private void tabControl1_Selecting(object sender, TabControlSelectionChangedEventArgs e)
+        private void MainTabControl_SelectionChanged(object sender, TabControlSelectionChangedEventArgs e)
         {
             // Refocus the view after a tab switch so keys keep reaching the KeyUp handlers.
             Focus();

@@ -8,7 +8,7 @@ using PellaRen.Common.ViewModels.WheelSetup;
 namespace PellaRen.Views.AdvancedWindow
 {
 	/// <summary>
-	///     WheelProbeDesignerView.xaml에 대한 상호 작용 논리
+	/// Interaction logic for WheelProbeDesignerView.xaml
 	/// </summary>
 	public partial class WheelProbeDesignerView : UserControl  
     {
