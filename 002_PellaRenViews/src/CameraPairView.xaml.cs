@@ -1,12 +1,11 @@
 using System;
-using System.Drawing.Imaging;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using PellaRen.Common.ViewModels;
+using PellaRen.Devices;
 using Point = System.Windows.Point;
 using Rectangle = System.Drawing.Rectangle;
 using Timer = System.Timers.Timer;
@@ -171,15 +170,15 @@ namespace PellaRen.Views
             int widthOut = (int)Math.Ceiling(widthDouble);
             int heightOut = (int)Math.Ceiling(heightDouble);
 
-            // Both edges are clamped to 1248 by 1082, the same bounds the camera setting is reset
-            // to after the read-back.
-            int xMin = Math.Min(xOut, 1248);
-            int yMin = Math.Min(yOut, 1082);
-            int xMax = Math.Min(xMin + widthOut, 1248);
-            int yMax = Math.Min(yMin + heightOut, 1082);
-            // Y is capped at 1081 and the bottom edge is kept at least one row below it, so the
-            // height is never zero.
-            yMin = Math.Min(yMin, 1081);
+            // Both edges are clamped to the 1248 by 1082 sensor, the same bounds the camera setting
+            // is reset to after the read-back.
+            int xMin = Math.Min(xOut, CameraDevice.Sensor.Width);
+            int yMin = Math.Min(yOut, CameraDevice.Sensor.Height);
+            int xMax = Math.Min(xMin + widthOut, CameraDevice.Sensor.Width);
+            int yMax = Math.Min(yMin + heightOut, CameraDevice.Sensor.Height);
+            // Y is capped at the last row, 1081, and the bottom edge is kept at least one row below
+            // it, so the height is never zero.
+            yMin = Math.Min(yMin, CameraDevice.Sensor.Height - 1);
             yMax = Math.Max(yMax, yMin + 1);
 
             yOut = yMin;
@@ -198,7 +197,7 @@ namespace PellaRen.Views
             // becomes 864. Where that would pass 1248, X moves left to keep the region on the
             // sensor.
             widthOut = widthOut / 96 * 96 + (widthOut % 96 != 0 ? 96 : 0);
-            xOut = Math.Min(xOut, 1248 - widthOut);
+            xOut = Math.Min(xOut, CameraDevice.Sensor.Width - widthOut);
 
             return new Rectangle(xOut, yOut, widthOut, heightOut);
         }
@@ -249,9 +248,9 @@ namespace PellaRen.Views
                     double width = currentPointA.X - startPointA.X;
                     if (width < 0)
                         width *= -1;
-                    if (width > 1248)
+                    if (width > CameraDevice.Sensor.Width)
                     {
-                        currentPointA.X = 1248 - startPointA.X;
+                        currentPointA.X = CameraDevice.Sensor.Width - startPointA.X;
                     }
 
                     // W and H are the signed differences from the start point, so they read
@@ -342,7 +341,7 @@ namespace PellaRen.Views
                     {
                         // The camera setting is put back to the full frame. The snapped region is
                         // only shown here, and is applied through Apply.
-                        ViewModel.CameraPair.CameraA.CameraSettings.Roi = new Rectangle(0, 0, 1248, 1082);
+                        ViewModel.CameraPair.CameraA.CameraSettings.Roi = CameraDevice.Sensor;
                     });
                     Task.Delay(100).Wait();
 
@@ -400,9 +399,9 @@ namespace PellaRen.Views
                     if (width < 0)
                         width *= -1;
 
-                    if (width > 1248)
+                    if (width > CameraDevice.Sensor.Width)
                     {
-                        currentPointB.X = 1248 - startPointB.X;
+                        currentPointB.X = CameraDevice.Sensor.Width - startPointB.X;
                     }
 
 
@@ -478,7 +477,7 @@ namespace PellaRen.Views
                     Task.Delay(100).Wait();
                     Application.Current.Dispatcher.Invoke(() =>
                     {
-                        ViewModel.CameraPair.CameraB.CameraSettings.Roi = new Rectangle(0, 0, 1248, 1082);
+                        ViewModel.CameraPair.CameraB.CameraSettings.Roi = CameraDevice.Sensor;
                     });
                     Task.Delay(100).Wait();
 
