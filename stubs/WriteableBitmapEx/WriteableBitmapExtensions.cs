@@ -1,6 +1,5 @@
 // Stand-in for WriteableBitmapEx, which no registry serves: the two drawing calls CameraPairView
 // makes on a 32-bit premultiplied (Pbgra32) WriteableBitmap, writing its pixels.
-using System;
 using System.Windows.Media.Imaging;
 
 namespace System.Windows.Media
